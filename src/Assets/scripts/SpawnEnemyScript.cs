@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnEnemyScript : MonoBehaviour {
+
+	void OnDrawGizmos()
+	{
+		Gizmos.DrawIcon (transform.position, "Player Icon.tif");
+	}
+}
