@@ -237,7 +237,7 @@ public class HUD : MonoBehaviour
 		
 		
 		// wall 3 (stone)
-		if(lvlType >= LevelScript.LevelType.medium)
+		if(lvlType >= LevelScript.LevelType.Hard_Type)
 		{
 			string wall3Cost = LevelScript.GetMoneyManager(GameObject.Find("level")).WallCost[2].ToString();
 			Rect wall3BoundsRect = new Rect(3*margin + 2*buttonWidth, margin + labelHeight + margin + buttonHeight + margin, buttonWidth, buttonHeight);
@@ -266,7 +266,7 @@ public class HUD : MonoBehaviour
 			GUI.tooltip = string.Empty;
 		}
 		// wall 2 (brick)
-		if(lvlType >= LevelScript.LevelType.easy)
+		if(lvlType >= LevelScript.LevelType.Intermediate_Type)
 		{
 			string wall2Cost = LevelScript.GetMoneyManager(GameObject.Find("level")).WallCost[1].ToString();
 			Rect wall2BoundsRect = new Rect(2*margin + buttonWidth, margin + labelHeight + margin + buttonHeight + margin, buttonWidth, buttonHeight);
@@ -295,7 +295,7 @@ public class HUD : MonoBehaviour
 			GUI.tooltip = string.Empty;
 		}
 		// wall 1 (barbed wire)
-		if(lvlType >= LevelScript.LevelType.tutorial)
+		if(lvlType >= LevelScript.LevelType.Beginner_Type)
 		{
 			string wall1Cost = LevelScript.GetMoneyManager(GameObject.Find("level")).WallCost[0].ToString();
 			Rect wall1BoundsRect = new Rect(margin, margin + labelHeight + margin + buttonHeight + margin, buttonWidth, buttonHeight);
@@ -330,7 +330,7 @@ public class HUD : MonoBehaviour
 		LevelScript levelScript = (LevelScript)level.GetComponent("LevelScript");
 		
 		// tower3 (laser)
-		if(lvlType >= LevelScript.LevelType.medium)
+		if(lvlType >= LevelScript.LevelType.Hard_Type)
 		{	
 			TowerScript tower3Script = (TowerScript)levelScript.towers[2].GetComponent("TowerScript");
 			string tower3cost = tower3Script.cost.ToString();
@@ -366,7 +366,7 @@ public class HUD : MonoBehaviour
 			GUI.tooltip = string.Empty;
 		}
 		// tower2 (rocket)
-		if(lvlType >= LevelScript.LevelType.easy)
+		if(lvlType >= LevelScript.LevelType.Intermediate_Type)
 		{	
 			TowerScript tower2Script = (TowerScript)levelScript.towers[1].GetComponent("TowerScript");
 			string tower2cost = tower2Script.cost.ToString();
@@ -402,7 +402,7 @@ public class HUD : MonoBehaviour
 			GUI.tooltip = string.Empty;
 		}
 		// tower1 (machine)
-		if(lvlType >= LevelScript.LevelType.tutorial)
+		if(lvlType >= LevelScript.LevelType.Beginner_Type)
 		{	
 			TowerScript tower1Script = (TowerScript)levelScript.towers[0].GetComponent("TowerScript");
 			string tower1cost = tower1Script.cost.ToString();

@@ -131,7 +131,7 @@ public class BulletScript : MonoBehaviour {
 				life.ApplyDamage(damage);
 				
 				// collecting money from this tower; money is proportional to the damage dealt
-				MoneyManagerScript mm = LevelScript.GetMoneyManager(GameObject.Find("level"));
+				MoneyManager mm = LevelScript.GetMoneyManager(GameObject.Find("level"));
 				mm.AddCoins(coinBonus);
 			}
 			

@@ -40,6 +40,7 @@ public class GameData {
 	private static kongregate kon;
 	
 	public static void  SubmitHighscore ( int highscore  ){
+		Application.ExternalCall("kongregate.stats.submit", "HighScore", highscore);
 	}
 	
 	public static int  Score

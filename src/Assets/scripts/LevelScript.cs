@@ -118,6 +118,7 @@ public class LevelScript : MonoBehaviour {
 		if( newScore > oldScore ) {
 			PlayerPrefs.SetInt(Application.loadedLevelName + "score", newScore);
 		}
+		SubmitHighscore();
 		
 		((FE)GetComponent("FE")).DisplaySuccess = true;
 	}
@@ -128,7 +129,7 @@ public class LevelScript : MonoBehaviour {
 		bool successAll = true;
 		string leveNamePrefix;
 		int score = 0;
-		for(int i=0; i<16; ++i) {
+		for(int i=1; i<16; ++i) {
 			
 			leveNamePrefix = "scene_level1_" + i;
 			
