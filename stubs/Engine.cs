@@ -15,7 +15,7 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal static HashSet<GameObject> pendingDestroy = new HashSet<GameObject>();
-		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static List<Routine> routines = new List<Routine>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -241,12 +241,8 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; }
 
-		public static void LoadLevel(string name)
-		{
-			if (!Engine.builders.ContainsKey(name))
-				throw new ArgumentException("no scene named " + name);
-			Engine.pendingLoad = name;
-		}
+		// at the end of the frame
+		public static void LoadLevel(string name) { Engine.pendingLoad = name; }
 
 		public static void OpenURL(string url) { Engine.Out.WriteLine("open URL: " + url); }
 
