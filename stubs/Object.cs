@@ -39,8 +39,6 @@ namespace UnityEngine
 
 		// takes effect at the end of the frame
 		public static void Destroy(Object obj) { Engine.pendingDestroy.Add((GameObject)obj); }
-
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
