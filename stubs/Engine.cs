@@ -58,8 +58,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			List<MonoBehaviour> behaviours = Behaviours();
-			foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
+			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
 			{
 				b.started = true;
 				Call(b, "Start", null);
@@ -72,11 +71,7 @@ namespace UnityEngine
 			GUI.drawn.Clear();
 			GUI.tooltip = string.Empty;
 			GUI.clickUsed = false;
-			foreach (MonoBehaviour b in Behaviours())
-			{
-				GUI.enabled = true;
-				Call(b, "OnGUI", null);
-			}
+			Message("OnGUI", () => GUI.enabled = true);
 			Resume(r => r.wait is WaitForEndOfFrame);
 			foreach (GameObject g in pendingDestroy.SelectMany(Tree).Distinct().ToList())
 				Disable(g);
@@ -125,10 +120,13 @@ namespace UnityEngine
 			return scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 		}
 
-		static void Message(string name)
+		static void Message(string name, Action before = null)
 		{
 			foreach (MonoBehaviour b in Behaviours().Where(b => b.started && b.Alive))
+			{
+				before?.Invoke();
 				Call(b, name, null);
+			}
 		}
 
 		internal static IEnumerable<Collider> Colliders()
