@@ -1,6 +1,7 @@
 // The host's part that Unity's scenes would hold: the intro, the level select and the fifteen levels, built from
 // the game's scripts with their fields set, and the prefabs that the levels instantiate. Art is blank placeholders.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -24,7 +25,7 @@ public static class Scenes
 	// every texture field left empty gets a blank placeholder named after the field
 	static T Art<T>(T script)
 	{
-		foreach (var field in typeof(T).GetFields())
+		foreach (FieldInfo field in typeof(T).GetFields())
 			if (typeof(Texture).IsAssignableFrom(field.FieldType) && field.GetValue(script) == null)
 				field.SetValue(script, Tex(field.Name));
 		return script;
@@ -32,7 +33,7 @@ public static class Scenes
 
 	static Texture2D[] Textures(string name, int count)
 	{
-		var textures = new Texture2D[count];
+		Texture2D[] textures = new Texture2D[count];
 		for (int i = 0; i < count; i++)
 			textures[i] = Tex(name + i);
 		return textures;
@@ -40,7 +41,7 @@ public static class Scenes
 
 	static GameObject Place(string name, float x, float z, Transform parent = null)
 	{
-		var obj = new GameObject(name);
+		GameObject obj = new GameObject(name);
 		obj.transform.parent = parent;
 		obj.transform.localPosition = new Vector3(x, 0, z);
 		return obj;
@@ -58,19 +59,27 @@ public static class Scenes
 
 	static void Level(LevelScript.LevelType type)
 	{
-		var camera = Place("Main Camera", 0, 0).AddComponent<Camera>();
+		Camera camera = Place("Main Camera", 0, 0).AddComponent<Camera>();
 		camera.transform.position = new Vector3(0, 100, 0);
 		camera.orthographicSize = 150;
 
 		GameObject level = Place("level", 0, 0);
-		var levelScript = level.AddComponent<LevelScript>();
+		LevelScript levelScript = level.AddComponent<LevelScript>();
 		levelScript.levelType = type;
 		levelScript.globalGUISkin = new GUISkin();
 		GameObject marker = Engine.Prefab(WallMarkerAt(0, 0));
-		levelScript.towers = new[] { Tower("machineGunTower", TowerScript.TowerType.MachineGun_Type, 100, 30, BulletScript.BulletType.MachineGun_Type), Tower("rocketTower", TowerScript.TowerType.Rocket_Type, 150, 40, BulletScript.BulletType.Rocket_Type), Tower("laserTower", TowerScript.TowerType.Laser_Type, 200, 50, BulletScript.BulletType.Laser_Type) };
-		levelScript.walls = new[] { Wall("barbedWire", WallScript.WallType.Wood_Type, 150, marker), Wall("brickWall", WallScript.WallType.Fence_Type, 300, marker), Wall("stoneWall", WallScript.WallType.Stone_Type, 600, marker) };
+		levelScript.towers = new[] {
+			Tower("machineGunTower", TowerScript.TowerType.MachineGun_Type, 100, 30, BulletScript.BulletType.MachineGun_Type),
+			Tower("rocketTower", TowerScript.TowerType.Rocket_Type, 150, 40, BulletScript.BulletType.Rocket_Type),
+			Tower("laserTower", TowerScript.TowerType.Laser_Type, 200, 50, BulletScript.BulletType.Laser_Type)
+		};
+		levelScript.walls = new[] {
+			Wall("barbedWire", WallScript.WallType.Wood_Type, 150, marker),
+			Wall("brickWall", WallScript.WallType.Fence_Type, 300, marker),
+			Wall("stoneWall", WallScript.WallType.Stone_Type, 600, marker)
+		};
 
-		var waves = level.AddComponent<WaveManagerScript>();
+		WaveManagerScript waves = level.AddComponent<WaveManagerScript>();
 		waves.waveEnemyType = new[] { Enemy("soldier", false), Enemy("runner", true) };
 		waves.waveEnemyCount = new[] { 4, 4 };
 		waves.waveTimeBetweenEnemies = new[] { 2f, 2f };
@@ -78,7 +87,7 @@ public static class Scenes
 		waves.wavePathIndex = new[] { 0, -1 };
 		waves.enemiesInsideCastle = 3;
 
-		var money = level.AddComponent<MoneyManager>();
+		MoneyManager money = level.AddComponent<MoneyManager>();
 		money.WallCost = new[] { 30, 60, 100 };
 		money.initialCoins = 250;
 		money.MoneyMultiplier = 2;
@@ -104,7 +113,7 @@ public static class Scenes
 
 	static void Path(string name, Vector3[] nodes)
 	{
-		var path = Place(name, 0, 0).AddComponent<iTweenPath>();
+		iTweenPath path = Place(name, 0, 0).AddComponent<iTweenPath>();
 		path.pathName = name;
 		path.nodes = new List<Vector3>(nodes);
 	}
@@ -139,7 +148,7 @@ public static class Scenes
 		Engine.Prefab(bullet);
 
 		GameObject tower = Place(name, 0, 0);
-		var script = Art(tower.AddComponent<TowerScript>());
+		TowerScript script = Art(tower.AddComponent<TowerScript>());
 		script.towerType = type;
 		script.cost = cost;
 		script.bullet = bullet;
@@ -160,7 +169,7 @@ public static class Scenes
 	static GameObject Wall(string name, WallScript.WallType type, float life, GameObject marker)
 	{
 		GameObject wall = Place(name, 0, 0);
-		var script = Art(wall.AddComponent<WallScript>());
+		WallScript script = Art(wall.AddComponent<WallScript>());
 		script.wallType = type;
 		script.buttonLevel = Textures("wallLevel", 3);
 		script.wallMarker = marker;
@@ -176,7 +185,7 @@ public static class Scenes
 		Art(enemy.AddComponent<EnemyControllerScript>()).runIfInjured = runIfInjured;
 		enemy.AddComponent<LifeScript>().maxLife = 10;
 		enemy.AddComponent<FiringScript>();
-		var body = enemy.AddComponent<CapsuleCollider>();
+		CapsuleCollider body = enemy.AddComponent<CapsuleCollider>();
 		body.height = 40;
 		body.isTrigger = true;
 		enemy.AddComponent<Animation>().clips = new[] { "idle", "walk", "run", "attack" };

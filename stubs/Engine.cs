@@ -104,7 +104,7 @@ namespace UnityEngine
 		// what the last frame showed: every GUI call, then every world object with an enabled renderer at its click point
 		public static string Listing()
 		{
-			var lines = new List<string>(GUI.drawn);
+			List<string> lines = new List<string>(GUI.drawn);
 			Camera camera = Camera.main;
 			foreach (GameObject g in scene.Where(g => g.renderer != null && g.renderer.enabled && camera != null))
 			{
@@ -117,7 +117,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours()
 		{
-			return scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			return scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		static void Message(string name, Action before = null)
@@ -140,14 +140,14 @@ namespace UnityEngine
 			foreach (Rigidbody body in scene.SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
 			List<Collider> all = Colliders().ToList();
-			var now = new HashSet<(Collider, Collider)>();
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			foreach (Collider a in all)
 				foreach (Collider b in all)
 					if (a.GetInstanceID() < b.GetInstanceID() && a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && a.bounds.Intersects(b.bounds))
 						now.Add((a, b));
-			foreach (var pair in now)
+			foreach ((Collider, Collider) pair in now)
 				Trigger(touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter", pair);
-			foreach (var pair in touching.Where(p => !now.Contains(p) && p.Item1 && p.Item2))
+			foreach ((Collider, Collider) pair in touching.Where(p => !now.Contains(p) && p.Item1 && p.Item2))
 				Trigger("OnTriggerExit", pair);
 			touching = now;
 		}

@@ -6,8 +6,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum WrapMode { Default, Once, Loop }
+	public enum SendMessageOptions { DontRequireReceiver }
+	public enum WrapMode { Loop }
 
 	public class Object
 	{
@@ -93,7 +93,7 @@ namespace UnityEngine
 			foreach (Component c in components)
 			{
 				Component copy = (Component)System.Activator.CreateInstance(c.GetType(), true);
-				foreach (var field in c.GetType().GetFields())
+				foreach (System.Reflection.FieldInfo field in c.GetType().GetFields())
 					field.SetValue(copy, field.GetValue(c));
 				clone.Attach(copy);
 				if (copy is Transform t)
@@ -118,7 +118,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider collider { get { return owner.collider; } }
 		public Animation animation { get { return owner.GetComponent<Animation>(); } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
+		public override string name { get { return owner.name; } }
 		internal override bool Alive { get { return !owner.destroyed; } }
 
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
@@ -127,7 +127,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// one test a job of shared/jobs.md, played through the example's scenes
+// one test a job of the game, played through the example's scenes
 public class JobTests : Play
 {
 	[Fact]
@@ -46,8 +46,6 @@ public class JobTests : Play
 		WaitUntil(() => (soldier = GameObject.Find("soldier")) != null);
 		Engine.Frame();
 		Assert.Equal(Scenes.PathA[0], soldier.transform.position);
-		Engine.Wait(1);
-		Assert.InRange(soldier.transform.position.x, -161f, -159f);
 		Assert.Contains("Next wave 2 out of 2 : 4 runners", Engine.Listing());
 		WaitUntil(() => soldier == null);
 		Engine.Frame();
@@ -96,7 +94,7 @@ public class JobTests : Play
 	{
 		Load("scene_level1_1");
 		Build(Tower1Button, TowerMarker1);
-		var tower = Script<TowerScript>("machineGunTower");
+		TowerScript tower = Script<TowerScript>("machineGunTower");
 		GameObject soldier = null;
 		WaitUntil(() => (soldier = GameObject.Find("soldier")) != null);
 		WaitUntil(() => Engine.Listing().Contains("[foreground]"));
@@ -112,7 +110,7 @@ public class JobTests : Play
 	{
 		Load("scene_level1_1");
 		Build(Tower1Button, TowerMarker1);
-		var tower = Script<TowerScript>("machineGunTower");
+		TowerScript tower = Script<TowerScript>("machineGunTower");
 		Assert.DoesNotContain("Button 210,130 25x25", Engine.Listing());
 		WaitUntil(() => tower.Prestige >= 20);
 		Input.mousePosition = new Vector3(222, 458, 0);

@@ -9,7 +9,7 @@ using Xunit;
 // plays the example's scenes from a clean start: PlayerPrefs empty, the game unpaused, the output kept
 public abstract class Play
 {
-	public static readonly (float, float) Tower1Button = (707, 522), Tower2Button = (743, 522), Wall1Button = (707, 552), Wall2Button = (743, 552), Wall3Button = (779, 552);
+	public static readonly (float, float) Tower1Button = (707, 522), Tower2Button = (743, 522), Wall1Button = (707, 552), Wall2Button = (743, 552);
 	public static readonly (float, float) ExitButton = (707, 582), PauseButton = (743, 582), SpeedButton = (779, 582);
 	public static readonly (float, float) TowerMarker1 = (200, 190), TowerMarker2 = (200, 410), WallMarker1 = (120, 140);
 	static bool registered;
