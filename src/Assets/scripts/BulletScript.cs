@@ -136,10 +136,12 @@ public class BulletScript : MonoBehaviour {
 			}
 			
 			// send a message to Prestige Manager so that it can credit this tower with a prestige increase
-			GameData.msgParamPrestige message;
-			message.instanceId = parentTower.gameObject.GetInstanceID();
-			message.prestige = damage;
-			GameData.SendNotification("OnPrestigeIncrease", message);
+			if(parentTower){
+				GameData.msgParamPrestige message;
+				message.instanceId = parentTower.gameObject.GetInstanceID();
+				message.prestige = damage;
+				GameData.SendNotification("OnPrestigeIncrease", message);
+			}
 			
 			// done with bullet...destroy it
 			GameData.Unregister(gameObject);
@@ -156,10 +158,12 @@ public class BulletScript : MonoBehaviour {
 		if(GetInstanceID() == objID)
 		{
 			// send a message to Prestige Manager so that it can credit this tower with a prestige increase
-			GameData.msgParamPrestige message;
-			message.instanceId = parentTower.gameObject.GetInstanceID();
-			message.prestige = damage;
-			GameData.SendNotification("OnPrestigeIncrease", message);
+			if(parentTower){
+				GameData.msgParamPrestige message;
+				message.instanceId = parentTower.gameObject.GetInstanceID();
+				message.prestige = damage;
+				GameData.SendNotification("OnPrestigeIncrease", message);
+			}
 			
 			GameData.Unregister(gameObject);
 			Destroy(gameObject);

@@ -40,7 +40,7 @@ public class IntroScript : MonoBehaviour {
 		
 		Rect buttonPosWebsite = new Rect (hSpacing, vSpacing, Screen.width-2*hSpacing, vSpacing);
 		if(GUI.Toggle(buttonPosWebsite, false, semitransparentBackground)){
-			Application.OpenURL("www.gamestudio.example");
+			Application.OpenURL("http://www.gamestudio.example");
 		}
 		defaultStyle.fontSize = websiteFontSize;
 		GUI.DrawTexture(buttonPosWebsite,semitransparentBackground,ScaleMode.ScaleAndCrop);

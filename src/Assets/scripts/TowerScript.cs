@@ -82,7 +82,7 @@ public class TowerScript : MonoBehaviour
 		FiringScript firingScript = (FiringScript)GetComponent("FiringScript");
 		if (firingScript && firingScript.IsLoaded() ) {
 			
-			if( bullet ){
+			if( bullet && gunTransform ){
 	
 				firingScript.loadingTime = loadingTime;
 				
