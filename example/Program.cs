@@ -12,13 +12,14 @@ public static class Program
 		Engine.Load("scene_intro");
 		Engine.Frame();
 		string line;
+		float x, y;
 		while ((line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length == 3 && words[0] == "click")
-				Engine.Click(Number(words[1]), Number(words[2]));
-			else if (words.Length == 2 && words[0] == "wait")
-				Engine.Wait(Number(words[1]));
+			if (words.Length == 3 && words[0] == "click" && Number(words[1], out x) && Number(words[2], out y))
+				Engine.Click(x, y);
+			else if (words.Length == 2 && words[0] == "wait" && Number(words[1], out x))
+				Engine.Wait(x);
 			else if (words.Length == 1 && words[0] == "screen")
 				Console.WriteLine(Engine.Listing());
 			else if (words.Length > 0)
@@ -26,5 +27,5 @@ public static class Program
 		}
 	}
 
-	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+	static bool Number(string word, out float value) { return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value); }
 }
