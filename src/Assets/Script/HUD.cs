@@ -94,8 +94,6 @@ public class HUD : MonoBehaviour
 		GUI.skin = ((LevelScript)GameObject.Find("level").GetComponent("LevelScript")).GetGlobalGUISkin();
 		LevelScript.LevelType lvlType = ((LevelScript)GameObject.Find("level").GetComponent("LevelScript")).GetLevelType();
 		
-		Vector3 pos = Input.mousePosition;
-		
 		GUI.BeginGroup(new Rect(Screen.width - HudWidth, Screen.height - HudHeight, HudWidth, HudHeight));
 		
 		GUI.DrawTexture(new Rect(0, 0, HudWidth, HudHeight), background, ScaleMode.StretchToFill);
@@ -306,8 +304,6 @@ public class HUD : MonoBehaviour
 			{
 				showTooltip = true;
 				tooltip = GUI.tooltip;
-				showTooltip = true;
-				tooltip = GUI.tooltip;
 				
 				float HeightTooltip = 30.0f;
 				float WidthTooltip = 90.0f;
@@ -335,17 +331,15 @@ public class HUD : MonoBehaviour
 			TowerScript tower3Script = (TowerScript)levelScript.towers[2].GetComponent("TowerScript");
 			string tower3cost = tower3Script.cost.ToString();
 			Rect tower3BoundsRect = new Rect(3*margin + 2*buttonWidth, margin + labelHeight + margin, buttonWidth, buttonHeight);
-			float frate1,damage1;
-			int mfired1;
-			tower3Script.CalculateBulletParams(out frate1, out damage1, out mfired1);
-			float frate = 60f/frate1;
-			string tower3Tooltip = "LASER GUN" + "\nFire Rate "+(int)frate+"\nDamage "+(int)(damage1*frate)+"\nRange 15\nCost "+ tower3cost;
+			float loadingTime,damage;
+			int bulletSpeed;
+			tower3Script.CalculateBulletParams(out loadingTime, out damage, out bulletSpeed);
+			float fireRate = 60f/loadingTime;
+			string tower3Tooltip = "LASER GUN" + "\nFire Rate "+(int)fireRate+"\nDamage "+(int)(damage*fireRate)+"\nRange 15\nCost "+ tower3cost;
 			bool tower3Pressed = GUI.Button(tower3BoundsRect, new GUIContent(tower3, tower3Tooltip));
 			GUI.DrawTexture(tower3BoundsRect, tower3, ScaleMode.StretchToFill);
 			if(GUI.tooltip != string.Empty)
 			{
-				showTooltip = true;
-				tooltip = GUI.tooltip;
 				showTooltip = true;
 				tooltip = GUI.tooltip;
 				
@@ -371,17 +365,15 @@ public class HUD : MonoBehaviour
 			TowerScript tower2Script = (TowerScript)levelScript.towers[1].GetComponent("TowerScript");
 			string tower2cost = tower2Script.cost.ToString();
 			Rect tower2BoundsRect = new Rect(2*margin + buttonWidth, margin + labelHeight + margin, buttonWidth, buttonHeight);
-			float frate1,damage1;
-			int mfired1;
-			tower2Script.CalculateBulletParams(out frate1, out damage1, out mfired1);
-			float frate = 60f/frate1;
-			string tower2Tooltip = "ROCKET LAUNCHER" +  "\nFire Rate "+(int)frate+"\nDamage "+(int)(damage1*frate)+"\nRange 12\nCost "+ tower2cost;
+			float loadingTime,damage;
+			int bulletSpeed;
+			tower2Script.CalculateBulletParams(out loadingTime, out damage, out bulletSpeed);
+			float fireRate = 60f/loadingTime;
+			string tower2Tooltip = "ROCKET LAUNCHER" +  "\nFire Rate "+(int)fireRate+"\nDamage "+(int)(damage*fireRate)+"\nRange 12\nCost "+ tower2cost;
 			bool tower2Pressed = GUI.Button(tower2BoundsRect, new GUIContent(tower2, tower2Tooltip));
 			GUI.DrawTexture(tower2BoundsRect, tower2, ScaleMode.StretchToFill);
 			if(GUI.tooltip != string.Empty)
 			{
-				showTooltip = true;
-				tooltip = GUI.tooltip;
 				showTooltip = true;
 				tooltip = GUI.tooltip;
 				
@@ -407,17 +399,15 @@ public class HUD : MonoBehaviour
 			TowerScript tower1Script = (TowerScript)levelScript.towers[0].GetComponent("TowerScript");
 			string tower1cost = tower1Script.cost.ToString();
 			Rect tower1BoundsRect = new Rect(margin, margin + labelHeight + margin, buttonWidth, buttonHeight);
-			float frate,damage;
-			int mfired;
-			tower1Script.CalculateBulletParams(out frate, out damage, out mfired);
-			float frate1 = 60f/frate;
-			string tower1Tooltip = "MACHINE GUN" + "\nFire Rate "+(int)frate1+"\nDamage "+(int)(damage*frate1)+"\nRange 9\nCost "+ tower1cost;
+			float loadingTime,damage;
+			int bulletSpeed;
+			tower1Script.CalculateBulletParams(out loadingTime, out damage, out bulletSpeed);
+			float fireRate = 60f/loadingTime;
+			string tower1Tooltip = "MACHINE GUN" + "\nFire Rate "+(int)fireRate+"\nDamage "+(int)(damage*fireRate)+"\nRange 9\nCost "+ tower1cost;
 			bool tower1Pressed = GUI.Button(tower1BoundsRect, new GUIContent(tower1, tower1Tooltip));
 			GUI.DrawTexture(tower1BoundsRect, tower1, ScaleMode.StretchToFill);
 			if(GUI.tooltip != string.Empty)
 			{
-				showTooltip = true;
-				tooltip = GUI.tooltip;
 				showTooltip = true;
 				tooltip = GUI.tooltip;
 				
@@ -713,15 +703,12 @@ public class HUD : MonoBehaviour
 	public bool EnoughFundsToBuyWall()
 	{
 		int money = (int)LevelScript.GetMoneyManager(GameObject.Find("level")).Coins;
-		int towerIndex = GetCurrentWallStateIndex();
-		if(towerIndex == -1) return false;
+		int wallIndex = GetCurrentWallStateIndex();
+		if(wallIndex == -1) return false;
 		
-		GameObject o = GameObject.Find("level");
-		LevelScript lvlScript = (LevelScript)o.GetComponent("LevelScript");
-		WallScript tower = (WallScript)lvlScript.walls[towerIndex].GetComponent("TowerScript");
 		int[] cost = LevelScript.GetMoneyManager(GameObject.Find("level")).WallCost;
 		
-		if(cost[towerIndex] <= money)
+		if(cost[wallIndex] <= money)
 			return true;
 		return false;
 	}
