@@ -54,7 +54,6 @@ namespace UnityEngine
 			Engine.scene.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 

@@ -31,7 +31,7 @@ public class IntroScript : MonoBehaviour {
 		int vSpacing = Screen.height/20;
 		
 		GUI.skin = globalSkin;
-		GUIStyle defaultStyle = (GUIStyle)globalSkin.GetStyle("TextArea");
+		GUIStyle defaultStyle = globalSkin.GetStyle("TextArea");
 		int defaultFontSize = defaultStyle.fontSize;
 		
 		Rect ScreenRect = new Rect(0,0, Screen.width,Screen.height);

@@ -90,7 +90,7 @@ public class WallScript : MonoBehaviour
 			GameObject HudObj = GameObject.Find("HUD");
 			HUD hud = (HUD)HudObj.GetComponent("HUD");
 			GameObject marker = (GameObject)Instantiate(wallMarker, transform.position, transform.rotation);
-			marker.gameObject.renderer.enabled = hud.AreWallMarkersVisible();
+			marker.renderer.enabled = hud.AreWallMarkersVisible();
 
 			GameData.Unregister(gameObject);
 			Destroy (gameObject);
